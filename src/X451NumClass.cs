@@ -457,7 +457,7 @@ namespace PRIDALOR.SIA451
                                 break;
                         }
                     else
-                        bElementEnds = (reader.Name == "X451Address");
+                        bElementEnds = ("X451Address X451PostalAddress X451TelecomAddress").Contains(reader.Name);
                 }
             }
         }

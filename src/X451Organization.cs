@@ -121,9 +121,6 @@ namespace PRIDALOR.SIA451
               break;
 	            default: 
 				        log.Add(D5_Log.eTyp.ERROR, String.Format("X451Organization: unexpected Keyword '{0}'", reader.Name), (IXmlLineInfo)reader);
-	              // Unlike the other readers, an unknown keyword here ends the whole organization
-	              // element.
-	              bElementEnds = true;
 	          break;
           }
         }

@@ -117,9 +117,6 @@ namespace PRIDALOR.SIA451
 								log.Add(D5_Log.eTyp.Error, string.Format("{0}"
 									+ ": unexpected Keyword '{1}'"
 									, typeof(X451Project).Name, reader.Name), reader as IXmlLineInfo);
-								// Unlike the other readers, an unknown tag here ends reading of
-								// the project.
-								bElementEnds = true;
 							}
 							break;
 					}
