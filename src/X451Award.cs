@@ -401,7 +401,7 @@ namespace PRIDALOR.SIA451
       // point. The default is stored back into DocCode, so the object itself changes on export.
       if ((Int32)DocCode == 0)
       {
-        log.Add(D5_Log.eTyp.ERROR, "Das Devis ('X451Award') hat keinen Dokumenten-Code ('DocCode')\n(wird auf 'A' = Angebot gesetzt)");
+        log.Add(D5_Log.eTyp.ERROR, "Das Devis ('X451Award') hat keinen Dokumenten-Code ('DocCode')\n(wird auf 'B' = Ausschreibung gesetzt)");
         DocCode = DokumentenCode.Ausschreibung;
       }
       // Turns the enum back into a one-character string. This is the reverse of the read mapping.

@@ -144,7 +144,7 @@ namespace PRIDALOR.SIA451
 			// written anyway.
 			if (OwnerHistory == null)
 			{
-				log.Add(D5_Log.eTyp.Error, "X451Award hat keine 'OwnerHistory'");
+				log.Add(D5_Log.eTyp.Error, "X451Project hat keine 'OwnerHistory'");
 			}
 			WriteRefX451("OwnerHistory", OwnerHistory, writer, log);
 			WriteElementStringX451("Name", Name, writer, log);
