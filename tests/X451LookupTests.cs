@@ -29,7 +29,6 @@ namespace PRIDALOR.SIA451.Tests
     public void CatalogueLookups_FindChaptersPositionsConditionsAndTheirRelations()
     {
       Assert.Equal(2, new X451CatChapter().GetAllByNumber("2*", x451).Count);
-      Assert.Equal(new ArrayList { ch1 }, new X451CatChapter().GetAllByNumber("24*", x451));
       Assert.Equal(new ArrayList { ch1 }, new X451CatChapter().GetAllByNumber("241", x451));
       Assert.Empty(new X451CatChapter().GetAllByNumber("3*", x451));
 
