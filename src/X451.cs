@@ -360,7 +360,8 @@ namespace PRIDALOR.SIA451
         for (int i = yy; i < x451.x451RelAssociatesClassificationList.Count; i++)
         {
           X451RelAssociatesClassification x451RelAssociatesClassification = x451.x451RelAssociatesClassificationList[i] as X451RelAssociatesClassification;
-          if (((X451ClassificationItem)x451RelAssociatesClassification.RelatedClassificationItem).ItemOf.eleId == x451Classification.eleId)
+          X451ClassificationItem relatedItem = x451RelAssociatesClassification.RelatedClassificationItem as X451ClassificationItem;
+          if ((relatedItem != null ? relatedItem.ItemOf : x451RelAssociatesClassification.RelatedClassificationItem).eleId == x451Classification.eleId)
           {
             x451RelAssociatesClassification.WriteX451(x451, writer, textwriter, log);
           }

@@ -126,6 +126,23 @@ namespace PRIDALOR.SIA451.Tests
     }
 
     [Fact]
+    public void WriteX451_WritesRelationToAClassificationInThatClassificationsSection()
+    {
+      D5_Log log = new D5_Log();
+      string first = TestDoc.Write(TestDoc.Read(TestDoc.Wrap(
+        "  <X451Classification id=\"KL\">\n    <Name>BKP</Name>\n" +
+        "    <ClassificationType>COSTTYPECLASSIFICATION</ClassificationType>\n  </X451Classification>\n" +
+        "  <X451RelAssociatesClassification id=\"RC\">\n    <RelatedClassificationItem>\n" +
+        "      <X451Classification xsi:nil=\"true\" ref=\"KL\" />\n    </RelatedClassificationItem>\n" +
+        "  </X451RelAssociatesClassification>"), log), log);
+
+      Assert.Equal(first, TestDoc.Write(TestDoc.Read(first, log), log));
+      int relation = first.IndexOf("<X451RelAssociatesClassification id=\"RC\">");
+      Assert.True(first.IndexOf("<X451Classification id=\"KL\">") < relation);
+      Assert.True(relation < first.IndexOf("<!--Tender Document-->"));
+    }
+
+    [Fact]
     public void WriteX451_LogsMissingPartsAndGivesDocCodeAndDocStateTheirDefault()
     {
       D5_Log log = new D5_Log();
