@@ -169,14 +169,14 @@ namespace PRIDALOR.SIA451
               AuxNr = reader.ReadString();
               break;
             case "GrossPrice":
-              // Unlike ReadString, this throws on text that is not a valid decimal, and it moves
-              // the reader past the end tag.
-              GrossPrice = reader.ReadElementContentAsDecimal();
+              // XmlConvert throws on text that is not a valid decimal; ReadString leaves the reader
+              // on the end tag, as for the other fields.
+              GrossPrice = XmlConvert.ToDecimal(reader.ReadString());
               break;
             case "BidOpening":
               BidOpening = new X451TimeStamp();
               // The timestamp is kept as a raw long number, and the text must parse as an integer.
-              BidOpening.TimeStamp = reader.ReadElementContentAsLong();
+              BidOpening.TimeStamp = XmlConvert.ToInt64(reader.ReadString());
               break;
             case "PlannedConstrStart":
 	            for (;;)
@@ -262,11 +262,11 @@ namespace PRIDALOR.SIA451
               break;
             case "DocCreateDate":
               DocCreateDate = new X451TimeStamp();
-              DocCreateDate.TimeStamp = reader.ReadElementContentAsLong();
+              DocCreateDate.TimeStamp = XmlConvert.ToInt64(reader.ReadString());
               break;
             case "ExportDate":
               ExportDate = new X451TimeStamp();
-              ExportDate.TimeStamp = reader.ReadElementContentAsLong();
+              ExportDate.TimeStamp = XmlConvert.ToInt64(reader.ReadString());
               break;
             case "DocState":
               // Uses the same first-code-point mapping as DocCode.

@@ -47,13 +47,13 @@ namespace PRIDALOR.SIA451
           switch(reader.Name)
           {
             case "DayComponent":
-              (refElement as X451CalendarDate).DayComponent = reader.ReadElementContentAsInt();
+              (refElement as X451CalendarDate).DayComponent = XmlConvert.ToInt32(reader.ReadString());
               break;
             case "MonthComponent":
-              (refElement as X451CalendarDate).MonthComponent = reader.ReadElementContentAsInt();
+              (refElement as X451CalendarDate).MonthComponent = XmlConvert.ToInt32(reader.ReadString());
               break;
             case "YearComponent":
-              (refElement as X451CalendarDate).YearComponent = reader.ReadElementContentAsInt();
+              (refElement as X451CalendarDate).YearComponent = XmlConvert.ToInt32(reader.ReadString());
               break;
 	          default: 
 				      log.Add(D5_Log.eTyp.ERROR, String.Format("X451CalendarDate: unexpected Keyword '{0}'", reader.Name), (IXmlLineInfo)reader);

@@ -49,10 +49,10 @@ namespace PRIDALOR.SIA451
 						switch (reader.Name)
 						{
 							case "ChapterNr":
-								((X451CatChapter) refElement).ChapterNr = reader.ReadElementContentAsInt();
+								((X451CatChapter) refElement).ChapterNr = XmlConvert.ToInt32(reader.ReadString());
 								break;
 							case "VersionYear":
-								((X451CatChapter) refElement).VersionYear = reader.ReadElementContentAsInt();
+								((X451CatChapter) refElement).VersionYear = XmlConvert.ToInt32(reader.ReadString());
 								break;
 							case "Revision":
 								string temp = reader.ReadString();

@@ -54,13 +54,13 @@ namespace PRIDALOR.SIA451
                 ((X451CatCondition)refElement).ConditionType.Condition = reader.ReadString();
                 break;
               case "ConditionID":
-                ((X451CatCondition)refElement).ConditionID = reader.ReadElementContentAsInt();
+                ((X451CatCondition)refElement).ConditionID = XmlConvert.ToInt32(reader.ReadString());
                 break;
               case "Level":
-                ((X451CatCondition)refElement).Level = reader.ReadElementContentAsInt();
+                ((X451CatCondition)refElement).Level = XmlConvert.ToInt32(reader.ReadString());
                 break;
               case "RefLevel":
-                ((X451CatCondition)refElement).RefLevel = reader.ReadElementContentAsInt();
+                ((X451CatCondition)refElement).RefLevel = XmlConvert.ToInt32(reader.ReadString());
                 break;
               case "Name":
                 ((X451CatCondition)refElement).Name = reader.ReadString();
@@ -70,28 +70,28 @@ namespace PRIDALOR.SIA451
                 break;
 
               case "NetConditionValue":
-                ((X451CatCondition)refElement).NetConditionValue = reader.ReadElementContentAsDecimal();
+                ((X451CatCondition)refElement).NetConditionValue = XmlConvert.ToDecimal(reader.ReadString());
                 break;
               case "ConditionValue":
                 // exception u.U. bei 
                 //  <ConditionValue><ALLG ref="d3_entity_111" xsi:nil="true"></ALLG></ConditionValue> hier wird decimal erwartet
-                ((X451CatCondition)refElement).ConditionValue = Convert.ToDecimal(reader.ReadElementContentAsDouble());
+                ((X451CatCondition)refElement).ConditionValue = Convert.ToDecimal(XmlConvert.ToDouble(reader.ReadString()));
                 break;
               case "CalcType":
                 ((X451CatCondition)refElement).CalcType = reader.ReadString();
                 break;
 
               case "GrossConditionValue":
-                ((X451CatCondition)refElement).GrossConditionValue = reader.ReadElementContentAsDecimal();
+                ((X451CatCondition)refElement).GrossConditionValue = XmlConvert.ToDecimal(reader.ReadString());
                 break;
 
               case "ValidDate":
                 ((X451CatCondition)refElement).ValidDate = new X451TimeStamp();
-                ((X451CatCondition)refElement).ValidDate.TimeStamp = reader.ReadElementContentAsLong();
+                ((X451CatCondition)refElement).ValidDate.TimeStamp = XmlConvert.ToInt64(reader.ReadString());
                 break;
 
               case "ValidPeriod":
-                ((X451CatCondition)refElement).ValidPeriod = (uint)reader.ReadElementContentAs(typeof(uint), null);
+                ((X451CatCondition)refElement).ValidPeriod = XmlConvert.ToUInt32(reader.ReadString());
                 break;
 
               default:

@@ -1,4 +1,5 @@
 using System.Xml;
+using System.Xml.Linq;
 using System.IO;
 using PRIDALOR.CRB;
 using PRIDALOR.LIB;
@@ -111,25 +112,26 @@ namespace PRIDALOR.SIA451
 								((X451CatPos) refElement).LPosNr = reader.ReadString();
 								break;
 							case "PosType":
-								((X451CatPos) refElement).PosType = reader.ReadElementContentAsString();
+								((X451CatPos) refElement).PosType = reader.ReadString();
 								break;
 							case "QuantityUnit":
 								((X451CatPos) refElement).QuantityUnit.KuerzelXML = reader.ReadString();
 								break;
 							case "PosTxt":
-								((X451CatPos) refElement).PosTxt = reader.ReadElementContentAsString();
+								// The text of child elements is kept too; the reader stops on the end tag.
+								((X451CatPos) refElement).PosTxt = XElement.Load(reader.ReadSubtree(), LoadOptions.PreserveWhitespace).Value;
 								break;
 							case "VarNr":
 								((X451CatPos) refElement).VarNr = reader.ReadString();
 								break;
 							case "AlternVar":
-								((X451CatPos) refElement).AlternVar = reader.ReadElementContentAsString();
+								((X451CatPos) refElement).AlternVar = reader.ReadString();
 								break;
 							case "ContractorTxt":
-								((X451CatPos)refElement).ContractorTxt = reader.ReadElementContentAsInt();
+								((X451CatPos)refElement).ContractorTxt = XmlConvert.ToInt32(reader.ReadString());
 								break;
 							case "UnitaryPrice":
-								((X451CatPos)refElement).UnitaryPrice = reader.ReadElementContentAsBoolean();
+								((X451CatPos)refElement).UnitaryPrice = XmlConvert.ToBoolean(reader.ReadString());
 								break;
 							default:
 								log.Add(D5_Log.eTyp.Error, "X451CatPos: unexpected Keyword '" + reader.Name + "'", reader as IXmlLineInfo);

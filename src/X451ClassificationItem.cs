@@ -323,13 +323,13 @@ namespace PRIDALOR.SIA451
 								((X451ClassificationItem)refElement).Title = reader.ReadString();
 								break;
 							case "Quantity":
-								((X451ClassificationItem)refElement).Quantity = reader.ReadElementContentAsDecimal();
+								((X451ClassificationItem)refElement).Quantity = XmlConvert.ToDecimal(reader.ReadString());
 								break;
 							case "QuantityUnit":
 								((X451ClassificationItem)refElement).QuantityUnit.KuerzelXML = reader.ReadString();
 								break;
 							case "Cost":
-								((X451ClassificationItem)refElement).Cost = reader.ReadElementContentAsDecimal();
+								((X451ClassificationItem)refElement).Cost = XmlConvert.ToDecimal(reader.ReadString());
 								break;
 							case "OrderID":
 								((X451ClassificationItem)refElement).OrderID = reader.ReadString();

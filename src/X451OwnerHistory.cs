@@ -116,7 +116,7 @@ namespace PRIDALOR.SIA451
               break;
             case "LastModifiedDate":
               (refElement as X451OwnerHistory).LastModifiedDate = new X451TimeStamp();
-              (refElement as X451OwnerHistory).LastModifiedDate.TimeStamp = reader.ReadElementContentAsLong();
+              (refElement as X451OwnerHistory).LastModifiedDate.TimeStamp = XmlConvert.ToInt64(reader.ReadString());
               break;
             case "LastModifyingUser":
               for (;;)
@@ -168,7 +168,7 @@ namespace PRIDALOR.SIA451
               break;
             case "CreationDate":
               (refElement as X451OwnerHistory).CreationDate = new X451TimeStamp();
-              (refElement as X451OwnerHistory).CreationDate.TimeStamp = reader.ReadElementContentAsLong();
+              (refElement as X451OwnerHistory).CreationDate.TimeStamp = XmlConvert.ToInt64(reader.ReadString());
               break;
 	          default: 
 				      log.Add(D5_Log.eTyp.ERROR, String.Format("X451OwnerHistory: unexpected Keyword '{0}'", reader.Name), (IXmlLineInfo)reader);

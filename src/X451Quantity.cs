@@ -114,10 +114,9 @@ namespace PRIDALOR.SIA451
                         switch (reader.Name)
                         {
                             case "Quantity":
-                                ((X451Quantity)base.refElement).Quantity = reader.ReadElementContentAsDecimal();
-                                // The ReadElementContent calls leave the reader on the next node,
-                                // so continue skips the end-tag test and the next pass inspects
-                                // that node.
+                                ((X451Quantity)base.refElement).Quantity = XmlConvert.ToDecimal(reader.ReadString());
+                                // ReadString leaves the reader on the field's end tag, so continue
+                                // skips the end-tag test and the next pass reads on from there.
                                 continue;
                             case "QuantityUnit":
                                 ((X451Quantity)base.refElement).QuantityUnit.KuerzelXML = reader.ReadString();
@@ -128,7 +127,7 @@ namespace PRIDALOR.SIA451
                                 ((X451Quantity)base.refElement).QuantityType = (Mengenart)char.ConvertToUtf32(reader.ReadString(), 0);
                                 continue;
                             case "Price":
-                                ((X451Quantity)base.refElement).Price = new decimal?(reader.ReadElementContentAsDecimal());
+                                ((X451Quantity)base.refElement).Price = new decimal?(XmlConvert.ToDecimal(reader.ReadString()));
                                 continue;
                             case "PriceType":
                                 ((X451Quantity)base.refElement).PriceType = (Preisart)char.ConvertToUtf32(reader.ReadString(), 0);
@@ -137,10 +136,10 @@ namespace PRIDALOR.SIA451
                                 ((X451Quantity)base.refElement).PricingCode = reader.ReadString();
                                 continue;
                             case "SeqNr":
-                                ((X451Quantity)base.refElement).SeqNr = new int?(reader.ReadElementContentAsInt());
+                                ((X451Quantity)base.refElement).SeqNr = new int?(XmlConvert.ToInt32(reader.ReadString()));
                                 continue;
                             case "OrderID":
-                                ((X451Quantity)base.refElement).OrderID = new int?(reader.ReadElementContentAsInt());
+                                ((X451Quantity)base.refElement).OrderID = new int?(XmlConvert.ToInt32(reader.ReadString()));
                                 continue;
                             // Unknown children are only logged; the loop goes on with the next
                             // node.

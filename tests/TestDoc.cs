@@ -30,11 +30,11 @@ namespace PRIDALOR.SIA451.Tests
       return x451;
     }
 
-    public static string Write(X451 x451, D5_Log log)
+    public static string Write(X451 x451, D5_Log log, Formatting formatting = Formatting.Indented)
     {
       StringWriter textwriter = new StringWriter();
       XmlTextWriterX451 writer = new XmlTextWriterX451(textwriter);
-      writer.Formatting = Formatting.Indented;
+      writer.Formatting = formatting;
       writer.WriteStartElement("X451");
       writer.WriteAttributeString("xmlns", "xsi", null, xsi);
       if (x451.x451SchemaURL != null)

@@ -1,4 +1,6 @@
+using System.IO;
 using System.Threading.Tasks;
+using System.Xml;
 
 using PRIDALOR.LIB;
 using Xunit;
@@ -102,6 +104,39 @@ namespace PRIDALOR.SIA451.Tests
       Assert.Equal("Zentrale", ((X451TelecomAddress)Assert.Single(x451.x451TelecomAddressList)).Description);
       Assert.Single(x451.x451PersonList);
       Assert.Empty(log.Eintraege);
+    }
+
+    [Fact]
+    public async Task ReadX451_ReadsFieldsThatFollowEachOtherWithoutWhitespace()
+    {
+      D5_Log log = new D5_Log();
+      string indented = TestDoc.Write(TestDoc.Read(TestDoc.Text(), log), log);
+      string flat = TestDoc.Write(TestDoc.Read(TestDoc.Text(), log), log, Formatting.None);
+      X451 x451 = null;
+      string again = null;
+      Task read = Task.Run(() =>
+      {
+        x451 = TestDoc.Read(TestDoc.Wrap(
+          "<X451Award id=\"aw\"><GrossPrice>10.5</GrossPrice><DocIdent>D1</DocIdent><BidOpening>1480000000</BidOpening><DocCode>B</DocCode></X451Award>\n" +
+          "<X451Quantity id=\"q\"><Quantity>2</Quantity><QuantityUnit>m</QuantityUnit><Price>3</Price><PriceType>P</PriceType>" +
+          "<OrderID>4</OrderID></X451Quantity><X451CatChapter id=\"ch\"><ChapterNr>241</ChapterNr></X451CatChapter>\n" +
+          "<X451CatPos id=\"cp\"><PosTxt>Beton <b>C25</b> fein</PosTxt><VarNr>1</VarNr></X451CatPos>"), log);
+        again = TestDoc.Write(TestDoc.Read(flat, log), log);
+      });
+
+      Assert.Same(read, await Task.WhenAny(read, Task.Delay(10000)));
+      Assert.Equal("D1", x451.x451Award.DocIdent);
+      Assert.Equal(DokumentenCode.Ausschreibung, x451.x451Award.DocCode);
+      X451Quantity quantity = (X451Quantity)Assert.Single(x451.x451QuantityList);
+      Assert.Equal("m", quantity.QuantityUnit.KuerzelXML);
+      Assert.Equal(Preisart.Pauschal, quantity.PriceType);
+      Assert.Equal(4, quantity.OrderID);
+      Assert.Single(x451.x451CatChapterList);
+      X451CatPos pos = (X451CatPos)Assert.Single(x451.x451CatPosList);
+      Assert.Equal("Beton C25 fein", pos.PosTxt);
+      Assert.Equal("1", pos.VarNr);
+      Assert.Empty(log.Eintraege);
+      Assert.Equal(indented, again);
     }
 
     [Fact]
