@@ -94,10 +94,10 @@ namespace PRIDALOR.SIA451
                             case "RelatedObjects":
                             // A second or later block must not add into the list already stored in
                             // RelatedObjectsList, so a new list is started.
-                            if (RelatedObjectsListCount > 0)
-                                _RelatedObjects = new ArrayList();
+                            if (((X451RelAssociatesCondition)refElement).RelatedObjectsListCount > 0)
+                                ((X451RelAssociatesCondition)refElement)._RelatedObjects = new ArrayList();
 
-                            RelatedObjectsListCount++;
+                            ((X451RelAssociatesCondition)refElement).RelatedObjectsListCount++;
 
                             bool bRO = false;
                             while (!bRO)
@@ -153,7 +153,7 @@ namespace PRIDALOR.SIA451
                             }
                             // Every block read is stored, so WriteX451 can write the same number
                             // of RelatedObjects blocks back out, e.g. two blocks in, two out.
-                            RelatedObjectsList.Add(_RelatedObjects);
+                            ((X451RelAssociatesCondition)refElement).RelatedObjectsList.Add(((X451RelAssociatesCondition)refElement)._RelatedObjects);
                             break;
 
                             default:

@@ -40,14 +40,15 @@ namespace PRIDALOR.SIA451
     {
       IXmlLineInfo info = reader as IXmlLineInfo;
 
-      // Only the first call records a position; ReadX451 loops call this on every read step, so
-      // the element keeps its start line for log messages.
+      // Only the first call records a position and reads the attributes; ReadX451 loops call this
+      // on every read step, so the element keeps its start line and its own id and ref.
       if (LineInfo == null)
       {
         LineInfo = new XmlLineInfo();
         ((XmlLineInfo)LineInfo).LineNumber = info.LineNumber;
         ((XmlLineInfo)LineInfo).LinePosition = info.LinePosition;
       }
+      else return;
  
       if (reader.HasAttributes)
       {
@@ -55,12 +56,15 @@ namespace PRIDALOR.SIA451
         {
           if (reader.Name == "id")
           {
+            // A ref read before the id was taken as eleId: it is the foreign link.
+            if (eleId != null) refId = eleId;
             eleId = reader.Value;
           }
           else if (reader.Name == "ref")
           {
             // An element that carries only ref is keyed by the referenced id, so it resolves to
-            // the element it points to. With both id and ref, ref becomes a foreign link in refId.
+            // the element it points to. With both id and ref, in either order, ref becomes a
+            // foreign link in refId.
             if (eleId == null) eleId = reader.Value;
             else refId = reader.Value;
           }

@@ -38,6 +38,8 @@ namespace PRIDALOR.SIA451
 
                             default:
                                 log.Add(D5_Log.eTyp.Error, string.Format("X451Label: unexpected Keyword '{0}'", reader.Name), reader as IXmlLineInfo);
+                                // Its text is read past, so it does not become the label.
+                                reader.ReadString();
                                 break;
                         }
                     else

@@ -41,8 +41,9 @@ namespace PRIDALOR.SIA451
         }
 
         /// <summary>
-        /// Same scan as GetClassifications over the condition relations; duplicates are kept and no
-        /// match returns an empty list.
+        /// Same scan as GetClassifications over the condition relations, through every RelatedObjects
+        /// block read (RelatedObjects alone when none was); duplicates are kept and no match returns
+        /// an empty list.
         /// </summary>
         public ArrayList GetConditions(X451 x451)
         {
@@ -50,9 +51,11 @@ namespace PRIDALOR.SIA451
             for (int i = 0; i < x451.x451RelAssociatesConditionList.Count; i++)
             {
                 X451RelAssociatesCondition condition = x451.x451RelAssociatesConditionList[i] as X451RelAssociatesCondition;
-                for (int j = 0; j < condition.RelatedObjects.Count; j++)
+                ArrayList blocks = condition.RelatedObjectsList.Count > 0 ? condition.RelatedObjectsList : new ArrayList { condition.RelatedObjects };
+                foreach (ArrayList relatedObjects in blocks)
+                for (int j = 0; j < relatedObjects.Count; j++)
                 {
-                    X451Quantity quantity = condition.RelatedObjects[j] as X451Quantity;
+                    X451Quantity quantity = relatedObjects[j] as X451Quantity;
                     if ((quantity != null) && (quantity.eleId == this.eleId))
                     {
                         list.Add(condition.RelatedCondition);

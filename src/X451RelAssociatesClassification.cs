@@ -31,7 +31,7 @@ namespace PRIDALOR.SIA451
             for (int i = 0; i < x451.x451RelAssociatesClassificationList.Count; i++)
             {
                 classification2 = x451.x451RelAssociatesClassificationList[i] as X451RelAssociatesClassification;
-                if (classification2.RelatedClassificationItem.eleId == byNotation.eleId)
+                if (classification2.RelatedClassificationItem != null && classification2.RelatedClassificationItem.eleId == byNotation.eleId)
                 {
                     return classification2;
                 }

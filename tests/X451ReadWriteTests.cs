@@ -140,6 +140,29 @@ namespace PRIDALOR.SIA451.Tests
     }
 
     [Fact]
+    public void ReadX451_TakesRefBeforeIdAsForeignLinkAndKeepsTheBlocksOfARelationMetAgain()
+    {
+      D5_Log log = new D5_Log();
+      string related = "  <X451RelAssociatesCondition id=\"rk\">\n    <RelatedObjects>\n" +
+        "      <X451Quantity xsi:nil=\"true\" ref=\"q{0}\" />\n    </RelatedObjects>\n  </X451RelAssociatesCondition>\n";
+      X451 x451 = TestDoc.Read(TestDoc.Wrap(
+        "  <X451CatChapter id=\"ch\">\n    <ChapterNr>241</ChapterNr>\n  </X451CatChapter>\n" +
+        "  <X451CatPos ref=\"ch\" id=\"cp\">\n    <LPosNr>111100</LPosNr>\n  </X451CatPos>\n" +
+        string.Format(related, 1) + string.Format(related, 2)), log);
+
+      X451CatPos pos = (X451CatPos)Assert.Single(x451.x451CatPosList);
+      Assert.Equal("cp", pos.eleId);
+      Assert.Same(x451.x451CatChapterList[0], pos.CatChapter);
+      X451RelAssociatesCondition relation = (X451RelAssociatesCondition)Assert.Single(x451.x451RelAssociatesConditionList);
+      Assert.Equal(2, relation.RelatedObjectsList.Count);
+      Assert.Same(x451.x451QuantityList[0], Assert.Single((System.Collections.ArrayList)relation.RelatedObjectsList[0]));
+      Assert.Same(x451.x451QuantityList[1], Assert.Single((System.Collections.ArrayList)relation.RelatedObjectsList[1]));
+      // Both quantities find the relation's condition.
+      Assert.Single(((X451Quantity)x451.x451QuantityList[0]).GetConditions(x451));
+      Assert.Single(((X451Quantity)x451.x451QuantityList[1]).GetConditions(x451));
+    }
+
+    [Fact]
     public void WriteX451_WritesTheSectionsAndReadsBackToTheSameOutput()
     {
       D5_Log log = new D5_Log();
