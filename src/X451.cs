@@ -314,10 +314,9 @@ namespace PRIDALOR.SIA451
       writer.WriteComment("Classification");
       textwriter.WriteLine();
 
-      // xx and zz are cursors into the item and relationship lists. They assume entries are
-      // grouped by classification in the same order as x451ClassificationList: each inner loop
-      // stops at the first entry of another classification, and the next classification starts
-      // there.
+      // xx, yy and zz are where the scans of the item, relation and relationship lists start. Each
+      // scan runs through the whole list and writes the entries of this classification, so entries
+      // need not be grouped like x451ClassificationList.
       int xx=0;
       
       int yy=0;
@@ -349,10 +348,7 @@ namespace PRIDALOR.SIA451
         {
           X451ClassificationItem x451ClassificationItem = x451.x451ClassificationItemList[i] as X451ClassificationItem;
           if (x451ClassificationItem.ItemOf.eleId != x451Classification.eleId)
-          {
-            xx = i;
-            break;
-          }
+            continue;
           x451ClassificationItem.WriteX451(x451, writer, textwriter, log);
         }
 
@@ -372,10 +368,7 @@ namespace PRIDALOR.SIA451
         {
           X451ClassificationItemRelationship x451ClassificationItemRelationship = x451.x451ClassificationItemRelationshipList[i] as X451ClassificationItemRelationship;
           if (x451ClassificationItemRelationship.RelatingItem.ItemOf.eleId != x451Classification.eleId)
-          {
-            zz = i;
-            break;
-          }
+            continue;
           x451ClassificationItemRelationship.WriteX451(x451, writer, textwriter, log);
         }
 

@@ -152,7 +152,7 @@ namespace PRIDALOR.SIA451
       if (elementname != "") writer.WriteStartElement(elementname);
 
       writer.WriteStartElement(elementtypename);
-      writer.WriteAttributeString("xsi:nil", null, System.Xml.XmlConvert.ToString(true));
+      writer.WriteAttributeString("xsi", "nil", "http://www.w3.org/2001/XMLSchema-instance", System.Xml.XmlConvert.ToString(true));
       writer.WriteAttributeString("ref", eleId);
       writer.WriteEndElement();
 
@@ -200,7 +200,7 @@ namespace PRIDALOR.SIA451
 
         writer.WriteStartElement(elementname);
         // but carriage return should be preserved
-        writer.WriteRaw(value.Replace("\n", "&#xA;"));
+        writer.WriteRaw(value.Replace("\r", "&#xD;").Replace("\n", "&#xA;"));
         writer.WriteEndElement();
       }
     }

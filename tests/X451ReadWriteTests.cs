@@ -166,7 +166,10 @@ namespace PRIDALOR.SIA451.Tests
     public void WriteX451_WritesTheSectionsAndReadsBackToTheSameOutput()
     {
       D5_Log log = new D5_Log();
-      string first = TestDoc.Write(TestDoc.Read(TestDoc.Text(), log), log);
+      X451 x451 = TestDoc.Read(TestDoc.Text(), log);
+      // Windows line breaks in a text come back as they were.
+      ((X451CatPos)x451.x451CatPosList[0]).PosTxt = "Beton\r\nC25";
+      string first = TestDoc.Write(x451, log);
       string second = TestDoc.Write(TestDoc.Read(first, log), log);
 
       Assert.Empty(log.Eintraege);
@@ -198,6 +201,43 @@ namespace PRIDALOR.SIA451.Tests
       int relation = first.IndexOf("<X451RelAssociatesClassification id=\"RC\">");
       Assert.True(first.IndexOf("<X451Classification id=\"KL\">") < relation);
       Assert.True(relation < first.IndexOf("<!--Tender Document-->"));
+    }
+
+    [Fact]
+    public void WriteX451_WritesItemsAndRelationshipsNotGroupedLikeTheirClassifications()
+    {
+      D5_Log log = new D5_Log();
+      string item = "  <X451ClassificationItem id=\"i{0}\">\n    <Notation>N{0}</Notation>\n    <ItemOf>\n" +
+        "      <X451Classification xsi:nil=\"true\" ref=\"c{0}\" />\n    </ItemOf>\n  </X451ClassificationItem>\n";
+      string relationship = "  <X451ClassificationItemRelationship id=\"r{0}\">\n    <RelatingItem>\n" +
+        "      <X451ClassificationItem xsi:nil=\"true\" ref=\"i{0}\" />\n    </RelatingItem>\n  </X451ClassificationItemRelationship>\n";
+      string classification = "  <X451Classification id=\"c{0}\">\n" +
+        "    <ClassificationType>ELEMENTCLASSIFICATION</ClassificationType>\n  </X451Classification>\n";
+      string written = TestDoc.Write(TestDoc.Read(TestDoc.Wrap(
+        string.Format(classification, 1) + string.Format(classification, 2) + string.Format(item, 2) + string.Format(item, 1) + string.Format(relationship, 2) + string.Format(relationship, 1)), log), log);
+
+      int c2 = written.IndexOf("<X451Classification id=\"c2\">");
+      Assert.InRange(written.IndexOf("<X451ClassificationItem id=\"i1\">"), 0, c2);
+      Assert.InRange(written.IndexOf("<X451ClassificationItemRelationship id=\"r1\">"), 0, c2);
+      Assert.True(c2 < written.IndexOf("<X451ClassificationItem id=\"i2\">"));
+      Assert.True(c2 < written.IndexOf("<X451ClassificationItemRelationship id=\"r2\">"));
+    }
+
+    [Fact]
+    public void WriteX451_WritesRefsThroughAnXmlWriter()
+    {
+      D5_Log log = new D5_Log();
+      X451 x451 = TestDoc.Read(TestDoc.Text(), log);
+      StringWriter text = new StringWriter();
+      using (XmlWriter writer = XmlWriter.Create(text))
+      {
+        writer.WriteStartElement("X451");
+        writer.WriteAttributeString("xmlns", "xsi", null, TestDoc.xsi);
+        x451.WriteX451(x451, writer, TextWriter.Null, log);
+        writer.WriteEndElement();
+      }
+
+      Assert.Contains("<X451OwnerHistory xsi:nil=\"true\" ref=\"oh1\" />", text.ToString());
     }
 
     [Fact]
