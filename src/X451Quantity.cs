@@ -27,13 +27,13 @@ namespace PRIDALOR.SIA451
             ArrayList list = new ArrayList();
             for (int i = 0; i < x451.x451RelAssociatesClassificationList.Count; i++)
             {
-                X451RelAssociatesClassification classification = x451.x451RelAssociatesClassificationList[i] as X451RelAssociatesClassification;
-                for (int j = 0; j < classification.RelatedObjects.Count; j++)
+                X451RelAssociatesClassification relation = x451.x451RelAssociatesClassificationList[i] as X451RelAssociatesClassification;
+                for (int j = 0; j < relation.RelatedObjects.Count; j++)
                 {
-                    X451Quantity quantity = classification.RelatedObjects[j] as X451Quantity;
-                    if ((quantity != null) && (quantity.eleId == this.eleId))
+                    X451Quantity quantity = relation.RelatedObjects[j] as X451Quantity;
+                    if ((quantity != null) && (quantity.eleId == eleId))
                     {
-                        list.Add(classification.RelatedClassificationItem);
+                        list.Add(relation.RelatedClassificationItem);
                     }
                 }
             }
@@ -50,15 +50,15 @@ namespace PRIDALOR.SIA451
             ArrayList list = new ArrayList();
             for (int i = 0; i < x451.x451RelAssociatesConditionList.Count; i++)
             {
-                X451RelAssociatesCondition condition = x451.x451RelAssociatesConditionList[i] as X451RelAssociatesCondition;
-                ArrayList blocks = condition.RelatedObjectsList.Count > 0 ? condition.RelatedObjectsList : new ArrayList { condition.RelatedObjects };
+                X451RelAssociatesCondition relation = x451.x451RelAssociatesConditionList[i] as X451RelAssociatesCondition;
+                ArrayList blocks = relation.RelatedObjectsList.Count > 0 ? relation.RelatedObjectsList : new ArrayList { relation.RelatedObjects };
                 foreach (ArrayList relatedObjects in blocks)
                 for (int j = 0; j < relatedObjects.Count; j++)
                 {
                     X451Quantity quantity = relatedObjects[j] as X451Quantity;
-                    if ((quantity != null) && (quantity.eleId == this.eleId))
+                    if ((quantity != null) && (quantity.eleId == eleId))
                     {
-                        list.Add(condition.RelatedCondition);
+                        list.Add(relation.RelatedCondition);
                     }
                 }
             }
@@ -73,13 +73,13 @@ namespace PRIDALOR.SIA451
         {
             for (int i = 0; i < x451.x451RelAssociatesCatPosList.Count; i++)
             {
-                X451RelAssociatesCatPos pos = x451.x451RelAssociatesCatPosList[i] as X451RelAssociatesCatPos;
-                for (int j = 0; j < pos.RelatedObjects.Count; j++)
+                X451RelAssociatesCatPos relation = x451.x451RelAssociatesCatPosList[i] as X451RelAssociatesCatPos;
+                for (int j = 0; j < relation.RelatedObjects.Count; j++)
                 {
-                    X451Quantity quantity = pos.RelatedObjects[j] as X451Quantity;
-                    if ((quantity != null) && (quantity.eleId == this.eleId))
+                    X451Quantity quantity = relation.RelatedObjects[j] as X451Quantity;
+                    if ((quantity != null) && (quantity.eleId == eleId))
                     {
-                        return pos.RelatedCatPos;
+                        return relation.RelatedCatPos;
                     }
                 }
             }
@@ -93,21 +93,21 @@ namespace PRIDALOR.SIA451
         /// </summary>
         public void ReadX451(X451 x451, XmlReader reader, D5_Log log)
         {
-            while (!this.bElementEnds)
+            while (!bElementEnds)
             {
-                base.ReadAttributes(reader);
-                base.refElement = this.GetElementReference(new ArrayList[] { x451.x451QuantityList }) as X451Quantity;
+                ReadAttributes(reader);
+                refElement = GetElementReference(x451.x451QuantityList) as X451Quantity;
                 // The catalogue position from the foreign reference is only taken while none is
                 // set, so the first one found for a shared quantity wins.
-                if (((X451Quantity)base.refElement).CatPos == null)
+                if (((X451Quantity)refElement).CatPos == null)
                 {
-                    ((X451Quantity)base.refElement).CatPos = this.GetForeignReference(new ArrayList[] { x451.x451CatPosList }) as X451CatPos;
+                    ((X451Quantity)refElement).CatPos = GetForeignReference(x451.x451CatPosList) as X451CatPos;
                 }
                 // A self-closing X451Quantity has no children and no end tag, so the element ends
                 // here.
                 if (reader.IsEmptyElement && (reader.Name == "X451Quantity"))
                 {
-                    this.bElementEnds = true;
+                    bElementEnds = true;
                 }
                 else
                 {
@@ -117,32 +117,32 @@ namespace PRIDALOR.SIA451
                         switch (reader.Name)
                         {
                             case "Quantity":
-                                ((X451Quantity)base.refElement).Quantity = XmlConvert.ToDecimal(reader.ReadString());
+                                ((X451Quantity)refElement).Quantity = XmlConvert.ToDecimal(reader.ReadString());
                                 // ReadString leaves the reader on the field's end tag, so continue
                                 // skips the end-tag test and the next pass reads on from there.
                                 continue;
                             case "QuantityUnit":
-                                ((X451Quantity)base.refElement).QuantityUnit.KuerzelXML = reader.ReadString();
+                                ((X451Quantity)refElement).QuantityUnit.KuerzelXML = reader.ReadString();
                                 continue;
                             // Only the first character of the text becomes the enum value via its
                             // code point; an empty string makes ConvertToUtf32 throw.
                             case "QuantityType":
-                                ((X451Quantity)base.refElement).QuantityType = (Mengenart)char.ConvertToUtf32(reader.ReadString(), 0);
+                                ((X451Quantity)refElement).QuantityType = (Mengenart)char.ConvertToUtf32(reader.ReadString(), 0);
                                 continue;
                             case "Price":
-                                ((X451Quantity)base.refElement).Price = new decimal?(XmlConvert.ToDecimal(reader.ReadString()));
+                                ((X451Quantity)refElement).Price = XmlConvert.ToDecimal(reader.ReadString());
                                 continue;
                             case "PriceType":
-                                ((X451Quantity)base.refElement).PriceType = (Preisart)char.ConvertToUtf32(reader.ReadString(), 0);
+                                ((X451Quantity)refElement).PriceType = (Preisart)char.ConvertToUtf32(reader.ReadString(), 0);
                                 continue;
                             case "PricingCode":
-                                ((X451Quantity)base.refElement).PricingCode = reader.ReadString();
+                                ((X451Quantity)refElement).PricingCode = reader.ReadString();
                                 continue;
                             case "SeqNr":
-                                ((X451Quantity)base.refElement).SeqNr = new int?(XmlConvert.ToInt32(reader.ReadString()));
+                                ((X451Quantity)refElement).SeqNr = XmlConvert.ToInt32(reader.ReadString());
                                 continue;
                             case "OrderID":
-                                ((X451Quantity)base.refElement).OrderID = new int?(XmlConvert.ToInt32(reader.ReadString()));
+                                ((X451Quantity)refElement).OrderID = XmlConvert.ToInt32(reader.ReadString());
                                 continue;
                             // Unknown children are only logged; the loop goes on with the next
                             // node.
@@ -153,7 +153,7 @@ namespace PRIDALOR.SIA451
                     }
                     // Reached on a non-start node; only the closing X451Quantity tag ends the
                     // loop, any other end tag or text is stepped over.
-                    this.bElementEnds = reader.Name == "X451Quantity";
+                    bElementEnds = reader.Name == "X451Quantity";
                 }
             }
         }
@@ -164,20 +164,20 @@ namespace PRIDALOR.SIA451
         /// </summary>
         public void WriteX451(X451 x451, XmlWriter writer, TextWriter textwriter, D5_Log log)
         {
-            base.WriteStartElementX451(this.CatPos.eleId, writer, log);
+            WriteStartElementX451(CatPos.eleId, writer, log);
             // Quantity is written with three decimals and Price with two, e.g. 12.5 becomes
             // "12.500" and 7 becomes "7.00".
-            base.WriteElementStringX451("Quantity", new decimal?(this.Quantity), "F3", writer, log);
-            base.WriteElementStringX451("QuantityUnit", this.QuantityUnit.KuerzelXML, writer, log);
+            WriteElementStringX451("Quantity", Quantity, "F3", writer, log);
+            WriteElementStringX451("QuantityUnit", QuantityUnit.KuerzelXML, writer, log);
             // The enum is written back as the single character whose code point it holds, matching
             // the read side.
-            base.WriteElementStringX451("QuantityType", char.ConvertFromUtf32((int)this.QuantityType), writer, log);
-            base.WriteElementStringX451("Price", this.Price, "F2", writer, log);
-            base.WriteElementStringX451("PriceType", char.ConvertFromUtf32((int)this.PriceType), writer, log);
-            base.WriteElementStringX451("PricingCode", this.PricingCode, writer, log);
-            base.WriteElementStringX451("SeqNr", this.SeqNr, writer, log);
-            base.WriteElementStringX451("OrderID", this.OrderID, writer, log);
-            base.WriteEndElementX451(writer, textwriter, log);
+            WriteElementStringX451("QuantityType", char.ConvertFromUtf32((int)QuantityType), writer, log);
+            WriteElementStringX451("Price", Price, "F2", writer, log);
+            WriteElementStringX451("PriceType", char.ConvertFromUtf32((int)PriceType), writer, log);
+            WriteElementStringX451("PricingCode", PricingCode, writer, log);
+            WriteElementStringX451("SeqNr", SeqNr, writer, log);
+            WriteElementStringX451("OrderID", OrderID, writer, log);
+            WriteEndElementX451(writer, textwriter, log);
         }
 
         public Mengenart QuantityType { get; set; }
@@ -186,7 +186,7 @@ namespace PRIDALOR.SIA451
         {
             get
             {
-                return this._QuantityUnit;
+                return _QuantityUnit;
             }
         }
 

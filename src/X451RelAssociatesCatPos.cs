@@ -18,7 +18,7 @@ namespace PRIDALOR.SIA451
         public X451RelAssociatesCatPos()
         {
             // -1 marks Reihenfolge as not set, since 0 is a valid value.
-            this.Reihenfolge = -1;
+            Reihenfolge = -1;
         }
 
         /// <summary>
@@ -33,10 +33,10 @@ namespace PRIDALOR.SIA451
             }
             for (int i = 0; i < x451.x451RelAssociatesCatPosList.Count; i++)
             {
-                X451RelAssociatesCatPos pos = x451.x451RelAssociatesCatPosList[i] as X451RelAssociatesCatPos;
-                if (pos.RelatedCatPos == cp)
+                X451RelAssociatesCatPos relation = x451.x451RelAssociatesCatPosList[i] as X451RelAssociatesCatPos;
+                if (relation.RelatedCatPos == cp)
                 {
-                    return pos;
+                    return relation;
                 }
             }
             return null;
@@ -48,13 +48,13 @@ namespace PRIDALOR.SIA451
         /// </summary>
         public void ReadX451(X451 x451, XmlReader reader, D5_Log log)
         {
-            while (!this.bElementEnds)
+            while (!bElementEnds)
             {
-                base.ReadAttributes(reader);
-                base.refElement = this.GetElementReference(new ArrayList[] { x451.x451RelAssociatesCatPosList }) as X451RelAssociatesCatPos;
+                ReadAttributes(reader);
+                refElement = GetElementReference(x451.x451RelAssociatesCatPosList) as X451RelAssociatesCatPos;
                 if (reader.IsEmptyElement && (reader.Name == "X451RelAssociatesCatPos"))
                 {
-                    this.bElementEnds = true;
+                    bElementEnds = true;
                 }
                 else
                 {
@@ -67,8 +67,8 @@ namespace PRIDALOR.SIA451
                             // the closing RelatedCatPos tag.
                             case "RelatedCatPos":
                                 {
-                                    bool flag = false;
-                                    while (!flag)
+                                    bool bRelatedCatPosEnds = false;
+                                    while (!bRelatedCatPosEnds)
                                     {
                                         reader.Read();
                                         if (reader.IsStartElement())
@@ -77,21 +77,21 @@ namespace PRIDALOR.SIA451
                                             {
                                                 X451CatPos pos = new X451CatPos();
                                                 pos.ReadX451(x451, reader, log);
-                                                ((X451RelAssociatesCatPos)base.refElement).RelatedCatPos = (X451CatPos)pos.refElement;
-                                                ((X451RelAssociatesCatPos)base.refElement).RelatedCatPos.AddToList(x451.x451CatPosList);
+                                                ((X451RelAssociatesCatPos)refElement).RelatedCatPos = (X451CatPos)pos.refElement;
+                                                ((X451RelAssociatesCatPos)refElement).RelatedCatPos.AddToList(x451.x451CatPosList);
                                             }
                                             else
                                             {
                                                 // An unknown child ends both this inner loop and the
                                                 // reading of the whole relation.
                                                 log.Add(D5_Log.eTyp.Warning, string.Format("X451RelAssociatesCatPos: unexpected Keyword '{0}' while reading 'RelatedCatPos'", reader.Name), reader as IXmlLineInfo);
-                                                flag = true;
-                                                this.bElementEnds = true;
+                                                bRelatedCatPosEnds = true;
+                                                bElementEnds = true;
                                             }
                                         }
                                         else
                                         {
-                                            flag = reader.Name == "RelatedCatPos";
+                                            bRelatedCatPosEnds = reader.Name == "RelatedCatPos";
                                         }
                                     }
                                     continue;
@@ -100,8 +100,8 @@ namespace PRIDALOR.SIA451
                                 {
                                     // Accepts quantities, classifications and classification items
                                     // in any order; each kept in the order read.
-                                    bool flag2 = false;
-                                    while (!flag2)
+                                    bool bRelatedObjectsEnds = false;
+                                    while (!bRelatedObjectsEnds)
                                     {
                                         reader.Read();
                                         if (reader.IsStartElement())
@@ -111,33 +111,33 @@ namespace PRIDALOR.SIA451
                                                 X451Quantity quantity = new X451Quantity();
                                                 quantity.ReadX451(x451, reader, log);
                                                 ((X451Quantity)quantity.refElement).AddToList(x451.x451QuantityList);
-                                                ((X451RelAssociatesCatPos)base.refElement).RelatedObjects.Add((X451Quantity)quantity.refElement);
+                                                ((X451RelAssociatesCatPos)refElement).RelatedObjects.Add((X451Quantity)quantity.refElement);
                                             }
                                             else if (reader.Name == "X451Classification")
                                             {
                                                 X451Classification classification = new X451Classification();
                                                 classification.ReadX451(x451, reader, log);
                                                 ((X451Classification)classification.refElement).AddToList(x451.x451ClassificationList);
-                                                ((X451RelAssociatesCatPos)base.refElement).RelatedObjects.Add((X451Classification)classification.refElement);
+                                                ((X451RelAssociatesCatPos)refElement).RelatedObjects.Add((X451Classification)classification.refElement);
                                             }
                                             else if (reader.Name == "X451ClassificationItem")
                                             {
                                                 X451ClassificationItem item = new X451ClassificationItem();
                                                 item.ReadX451(x451, reader, log);
                                                 ((X451ClassificationItem)item.refElement).AddToList(x451.x451ClassificationItemList);
-                                                ((X451RelAssociatesCatPos)base.refElement).RelatedObjects.Add((X451ClassificationItem)item.refElement);
+                                                ((X451RelAssociatesCatPos)refElement).RelatedObjects.Add((X451ClassificationItem)item.refElement);
                                             }
                                             else
                                             {
                                                 // Any other element stops the list and the relation.
                                                 log.Add(D5_Log.eTyp.Warning, string.Format("X451RelAssociatesCatPos: unexpected Keyword '{0}' while reading 'RelatedObjects'", reader.Name), reader as IXmlLineInfo);
-                                                flag2 = true;
-                                                this.bElementEnds = true;
+                                                bRelatedObjectsEnds = true;
+                                                bElementEnds = true;
                                             }
                                         }
                                         else
                                         {
-                                            flag2 = reader.Name == "RelatedObjects";
+                                            bRelatedObjectsEnds = reader.Name == "RelatedObjects";
                                         }
                                     }
                                     continue;
@@ -147,7 +147,7 @@ namespace PRIDALOR.SIA451
                                 continue;
                         }
                     }
-                    this.bElementEnds = reader.Name == "X451RelAssociatesCatPos";
+                    bElementEnds = reader.Name == "X451RelAssociatesCatPos";
                 }
             }
         }
@@ -158,33 +158,33 @@ namespace PRIDALOR.SIA451
         /// </summary>
         public void WriteX451(X451 x451, XmlWriter writer, TextWriter textwriter, D5_Log log)
         {
-            base.WriteStartElementX451(writer, log);
-            base.WriteRefX451("RelatedCatPos", this.RelatedCatPos, writer, log);
-            if (this.RelatedObjects.Count > 0)
+            WriteStartElementX451(writer, log);
+            WriteRefX451("RelatedCatPos", RelatedCatPos, writer, log);
+            if (RelatedObjects.Count > 0)
             {
                 writer.WriteStartElement("RelatedObjects");
-                foreach (object obj2 in this.RelatedObjects)
+                foreach (object o in RelatedObjects)
                 {
-                    if (obj2 is X451Quantity)
+                    if (o is X451Quantity)
                     {
-                        base.WriteRefX451("", (X451Quantity)obj2, writer, log);
+                        WriteRefX451("", (X451Quantity)o, writer, log);
                     }
-                    else if (obj2 is X451Classification)
+                    else if (o is X451Classification)
                     {
-                        base.WriteRefX451("", (X451Classification)obj2, writer, log);
+                        WriteRefX451("", (X451Classification)o, writer, log);
                     }
-                    else if (obj2 is X451ClassificationItem)
+                    else if (o is X451ClassificationItem)
                     {
-                        base.WriteRefX451("", (X451ClassificationItem)obj2, writer, log);
+                        WriteRefX451("", (X451ClassificationItem)o, writer, log);
                     }
                     else
                     {
-                        log.Add(D5_Log.eTyp.Warning, "In der Liste 'RelatedObjects' des Elements mit id='" + this.eleId + "'\nwurde ein 'X451Quantity' oder 'X451Classification' oder 'X451ClassificationItem' erwartet\nanstelle von '" + obj2.ToString() + "'", base.LineInfo);
+                        log.Add(D5_Log.eTyp.Warning, "In der Liste 'RelatedObjects' des Elements mit id='" + eleId + "'\nwurde ein 'X451Quantity' oder 'X451Classification' oder 'X451ClassificationItem' erwartet\nanstelle von '" + o.ToString() + "'", LineInfo);
                     }
                 }
                 writer.WriteEndElement();
             }
-            base.WriteEndElementX451(writer, textwriter, log);
+            WriteEndElementX451(writer, textwriter, log);
         }
 
         public X451CatPos RelatedCatPos { get; set; }
@@ -193,7 +193,7 @@ namespace PRIDALOR.SIA451
         {
             get
             {
-                return this._RelatedObjects;
+                return _RelatedObjects;
             }
         }
 

@@ -20,27 +20,27 @@ namespace PRIDALOR.SIA451
         {
             X451ClassificationItem item = new X451ClassificationItem();
             item.ItemOf = classification;
-            X451ClassificationItem byNotation = item.GetByNotation(NotationParent, Notation, x451);
-            if (byNotation == null)
+            X451ClassificationItem foundItem = item.GetByNotation(NotationParent, Notation, x451);
+            if (foundItem == null)
             {
                 return null;
             }
             // Existing relations are matched by the eleId of their related item, so at most one
             // relation per item is created here.
-            X451RelAssociatesClassification classification2 = null;
+            X451RelAssociatesClassification relation = null;
             for (int i = 0; i < x451.x451RelAssociatesClassificationList.Count; i++)
             {
-                classification2 = x451.x451RelAssociatesClassificationList[i] as X451RelAssociatesClassification;
-                if (classification2.RelatedClassificationItem != null && classification2.RelatedClassificationItem.eleId == byNotation.eleId)
+                relation = x451.x451RelAssociatesClassificationList[i] as X451RelAssociatesClassification;
+                if (relation.RelatedClassificationItem != null && relation.RelatedClassificationItem.eleId == foundItem.eleId)
                 {
-                    return classification2;
+                    return relation;
                 }
             }
-            classification2 = new X451RelAssociatesClassification();
-            classification2.eleId = x451.GetNextId(idprefix);
-            classification2.RelatedClassificationItem = byNotation;
-            x451.x451RelAssociatesClassificationList.Add(classification2);
-            return classification2;
+            relation = new X451RelAssociatesClassification();
+            relation.eleId = x451.GetNextId(idprefix);
+            relation.RelatedClassificationItem = foundItem;
+            x451.x451RelAssociatesClassificationList.Add(relation);
+            return relation;
         }
 
         /// <summary>
@@ -49,13 +49,13 @@ namespace PRIDALOR.SIA451
         /// </summary>
         public void ReadX451(X451 x451, XmlReader reader, D5_Log log)
         {
-            while (!this.bElementEnds)
+            while (!bElementEnds)
             {
-                base.ReadAttributes(reader);
-                base.refElement = this.GetElementReference(new ArrayList[] { x451.x451RelAssociatesClassificationList }) as X451RelAssociatesClassification;
+                ReadAttributes(reader);
+                refElement = GetElementReference(x451.x451RelAssociatesClassificationList) as X451RelAssociatesClassification;
                 if (reader.IsEmptyElement && (reader.Name == "X451RelAssociatesClassification"))
                 {
-                    this.bElementEnds = true;
+                    bElementEnds = true;
                 }
                 else
                 {
@@ -68,8 +68,8 @@ namespace PRIDALOR.SIA451
                                 {
                                     // Inner loop runs until the closing RelatedClassificationItem
                                     // tag; the nested ReadX451 calls consume their own elements.
-                                    bool flag = false;
-                                    while (!flag)
+                                    bool bRelatedClassificationItemEnds = false;
+                                    while (!bRelatedClassificationItemEnds)
                                     {
                                         reader.Read();
                                         if (reader.IsStartElement())
@@ -78,15 +78,15 @@ namespace PRIDALOR.SIA451
                                             {
                                                 X451Classification classification = new X451Classification();
                                                 classification.ReadX451(x451, reader, log);
-                                                ((X451RelAssociatesClassification)base.refElement).RelatedClassificationItem = (X451Classification)classification.refElement;
-                                                ((X451RelAssociatesClassification)base.refElement).RelatedClassificationItem.AddToList(x451.x451ClassificationList);
+                                                ((X451RelAssociatesClassification)refElement).RelatedClassificationItem = (X451Classification)classification.refElement;
+                                                ((X451RelAssociatesClassification)refElement).RelatedClassificationItem.AddToList(x451.x451ClassificationList);
                                             }
                                             else if (reader.Name == "X451ClassificationItem")
                                             {
                                                 X451ClassificationItem item = new X451ClassificationItem();
                                                 item.ReadX451(x451, reader, log);
-                                                ((X451RelAssociatesClassification)base.refElement).RelatedClassificationItem = (X451ClassificationItem)item.refElement;
-                                                ((X451RelAssociatesClassification)base.refElement).RelatedClassificationItem.AddToList(x451.x451ClassificationItemList);
+                                                ((X451RelAssociatesClassification)refElement).RelatedClassificationItem = (X451ClassificationItem)item.refElement;
+                                                ((X451RelAssociatesClassification)refElement).RelatedClassificationItem.AddToList(x451.x451ClassificationItemList);
                                             }
                                             else
                                             {
@@ -94,13 +94,13 @@ namespace PRIDALOR.SIA451
                                                 // the whole relation, so the remaining content of
                                                 // the relation is not read here.
                                                 log.Add(D5_Log.eTyp.Warning, string.Format("X451RelAssociatesClassification: unexpected Keyword '{0}' while reading 'RelatedClassificationItem'", reader.Name), reader as IXmlLineInfo);
-                                                flag = true;
-                                                this.bElementEnds = true;
+                                                bRelatedClassificationItemEnds = true;
+                                                bElementEnds = true;
                                             }
                                         }
                                         else
                                         {
-                                            flag = reader.Name == "RelatedClassificationItem";
+                                            bRelatedClassificationItemEnds = reader.Name == "RelatedClassificationItem";
                                         }
                                     }
                                     continue;
@@ -110,8 +110,8 @@ namespace PRIDALOR.SIA451
                             // relation.
                             case "RelatedObjects":
                                 {
-                                    bool flag2 = false;
-                                    while (!flag2)
+                                    bool bRelatedObjectsEnds = false;
+                                    while (!bRelatedObjectsEnds)
                                     {
                                         reader.Read();
                                         if (reader.IsStartElement())
@@ -121,20 +121,20 @@ namespace PRIDALOR.SIA451
                                                 X451Quantity quantity = new X451Quantity();
                                                 quantity.ReadX451(x451, reader, log);
                                                 ((X451Quantity)quantity.refElement).AddToList(x451.x451QuantityList);
-                                                ((X451RelAssociatesClassification)base.refElement).RelatedObjects.Add((X451Quantity)quantity.refElement);
+                                                ((X451RelAssociatesClassification)refElement).RelatedObjects.Add((X451Quantity)quantity.refElement);
                                             }
                                             else
                                             {
                                                 // As above, an unexpected element ends reading of
                                                 // the whole relation, not just this list.
                                                 log.Add(D5_Log.eTyp.Warning, string.Format("X451RelAssociatesClassification: unexpected Keyword '{0}' while reading 'RelatedObjects'", reader.Name), reader as IXmlLineInfo);
-                                                flag2 = true;
-                                                this.bElementEnds = true;
+                                                bRelatedObjectsEnds = true;
+                                                bElementEnds = true;
                                             }
                                         }
                                         else
                                         {
-                                            flag2 = reader.Name == "RelatedObjects";
+                                            bRelatedObjectsEnds = reader.Name == "RelatedObjects";
                                         }
                                     }
                                     continue;
@@ -145,7 +145,7 @@ namespace PRIDALOR.SIA451
                         }
                     }
                     // Only the closing tag of this relation ends the outer loop.
-                    this.bElementEnds = reader.Name == "X451RelAssociatesClassification";
+                    bElementEnds = reader.Name == "X451RelAssociatesClassification";
                 }
             }
         }
@@ -156,20 +156,20 @@ namespace PRIDALOR.SIA451
         /// </summary>
         public void WriteX451(X451 x451, XmlWriter writer, TextWriter textwriter, D5_Log log)
         {
-            base.WriteStartElementX451(writer, log);
-            base.WriteRefX451("RelatedClassificationItem", this.RelatedClassificationItem, writer, log);
-            if (this.RelatedObjects.Count > 0)
+            WriteStartElementX451(writer, log);
+            WriteRefX451("RelatedClassificationItem", RelatedClassificationItem, writer, log);
+            if (RelatedObjects.Count > 0)
             {
                 writer.WriteStartElement("RelatedObjects");
                 // The foreach cast assumes every entry is an X451Quantity; any other type throws
                 // InvalidCastException here.
-                foreach (X451Quantity quantity in this.RelatedObjects)
+                foreach (X451Quantity quantity in RelatedObjects)
                 {
-                    base.WriteRefX451("", quantity, writer, log);
+                    WriteRefX451("", quantity, writer, log);
                 }
                 writer.WriteEndElement();
             }
-            base.WriteEndElementX451(writer, textwriter, log);
+            WriteEndElementX451(writer, textwriter, log);
         }
 
         public X451Element RelatedClassificationItem { get; set; }
@@ -178,7 +178,7 @@ namespace PRIDALOR.SIA451
         {
             get
             {
-                return this._RelatedObjects;
+                return _RelatedObjects;
             }
         }
     }
