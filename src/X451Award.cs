@@ -399,7 +399,7 @@ namespace PRIDALOR.SIA451
       WriteRefX451("DocDate", DocDate, writer, log);
       // A value of 0 means the code was never set, since a read code is always a character code
       // point. The default is stored back into DocCode, so the object itself changes on export.
-      if ((Int32)DocCode == 0)
+      if (DocCode == 0)
       {
         log.Add(D5_Log.eTyp.ERROR, "Das Devis ('X451Award') hat keinen Dokumenten-Code ('DocCode')\n(wird auf 'B' = Ausschreibung gesetzt)");
         DocCode = DokumentenCode.Ausschreibung;
@@ -409,7 +409,7 @@ namespace PRIDALOR.SIA451
       WriteElementStringX451("DocCreateDate", DocCreateDate, writer, log);
       WriteElementStringX451("ExportDate", ExportDate, writer, log);
       // Same rule as DocCode: 0 means unset, and the default is written into the object.
-      if ((Int32)DocState == 0)
+      if (DocState == 0)
       {
         log.Add(D5_Log.eTyp.ERROR, "Das Devis ('X451Award') hat keinen Dokumenten-Status ('DocState')\n(wird auf 'C' = Gültig gesetzt)");
         DocState = DokumentenStatus.Gueltig;

@@ -144,8 +144,8 @@ namespace PRIDALOR.SIA451
           WriteElementStringX451("ValidDate", ValidDate, writer, log);
         }
       }
-      // Cast to decimal? so the shared nullable writer can be used; null writes nothing.
-      WriteElementStringX451("ValidPeriod", (decimal?)ValidPeriod, null, writer, log);
+      // Written through the decimal? writer; null writes nothing.
+      WriteElementStringX451("ValidPeriod", ValidPeriod, null, writer, log);
 
       WriteEndElementX451(writer, textwriter, log);
     }

@@ -84,8 +84,8 @@ namespace PRIDALOR.SIA451
 										{
 											X451ClassificationItem el = new X451ClassificationItem();
 											el.ReadX451(x451, reader, log);
-											((X451ClassificationItem) el.refElement).AddToList(x451.x451ClassificationItemList);
-											((X451ClassificationItemRelationship) refElement).RelatedItems.Add((X451ClassificationItem) el.refElement);
+											el.refElement.AddToList(x451.x451ClassificationItemList);
+											((X451ClassificationItemRelationship) refElement).RelatedItems.Add(el.refElement);
 										}
 										else
 										{

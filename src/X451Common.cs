@@ -111,35 +111,35 @@ namespace PRIDALOR.SIA451
                                         // Awards are added without being put in an x451 list,
                                         // unlike the other related kinds.
                                         x451Award.ReadX451(x451, reader, log);
-                                        ((X451RelAssociatesCondition)refElement).RelatedObjects.Add((X451Award)x451Award.refElement);
+                                        ((X451RelAssociatesCondition)refElement).RelatedObjects.Add(x451Award.refElement);
                                     }
                                     else if (reader.Name == "X451CatChapter")
                                     {
                                         X451CatChapter x451CatChapter = new X451CatChapter();
                                         x451CatChapter.ReadX451(x451, reader, log);
-                                        ((X451CatChapter)x451CatChapter.refElement).AddToList(x451.x451CatChapterList);
-                                        ((X451RelAssociatesCondition)refElement).RelatedObjects.Add((X451CatChapter)x451CatChapter.refElement);
+                                        x451CatChapter.refElement.AddToList(x451.x451CatChapterList);
+                                        ((X451RelAssociatesCondition)refElement).RelatedObjects.Add(x451CatChapter.refElement);
                                     }
                                     else if (reader.Name == "X451Classification")
                                     {
                                         X451Classification x451Classification = new X451Classification();
                                         x451Classification.ReadX451(x451, reader, log);
-                                        ((X451Classification)x451Classification.refElement).AddToList(x451.x451ClassificationList);
-                                        ((X451RelAssociatesCondition)refElement).RelatedObjects.Add((X451Classification)x451Classification.refElement);
+                                        x451Classification.refElement.AddToList(x451.x451ClassificationList);
+                                        ((X451RelAssociatesCondition)refElement).RelatedObjects.Add(x451Classification.refElement);
                                     }
                                     else if (reader.Name == "X451ClassificationItem")
                                     {
                                         X451ClassificationItem x451ClassificationItem = new X451ClassificationItem();
                                         x451ClassificationItem.ReadX451(x451, reader, log);
-                                        ((X451ClassificationItem)x451ClassificationItem.refElement).AddToList(x451.x451ClassificationItemList);
-                                        ((X451RelAssociatesCondition)refElement).RelatedObjects.Add((X451ClassificationItem)x451ClassificationItem.refElement);
+                                        x451ClassificationItem.refElement.AddToList(x451.x451ClassificationItemList);
+                                        ((X451RelAssociatesCondition)refElement).RelatedObjects.Add(x451ClassificationItem.refElement);
                                     }
                                     else if (reader.Name == "X451Quantity")
                                     {
                                         X451Quantity x451Quantity = new X451Quantity();
                                         x451Quantity.ReadX451(x451, reader, log);
-                                        ((X451Quantity)x451Quantity.refElement).AddToList(x451.x451QuantityList);
-                                        ((X451RelAssociatesCondition)refElement).RelatedObjects.Add((X451Quantity)x451Quantity.refElement);
+                                        x451Quantity.refElement.AddToList(x451.x451QuantityList);
+                                        ((X451RelAssociatesCondition)refElement).RelatedObjects.Add(x451Quantity.refElement);
                                     }
                                     else
                                     {

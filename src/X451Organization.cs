@@ -71,7 +71,7 @@ namespace PRIDALOR.SIA451
                   {
 					          X451ActorRole x451ActorRole = new X451ActorRole();
                     x451ActorRole.ReadX451(x451, reader, log);
-					          (refElement as X451Organization).Roles.Add(x451ActorRole.refElement as X451ActorRole);
+					          (refElement as X451Organization).Roles.Add(x451ActorRole.refElement);
 				          }
                   else
                   {
@@ -154,9 +154,9 @@ namespace PRIDALOR.SIA451
         {
           // Entries that are neither postal nor telecom are skipped without any log entry.
           if (x451Address is X451PostalAddress)
-            WriteRefX451("", (X451Element)x451Address, writer, log);
+            WriteRefX451("", x451Address, writer, log);
           else if (x451Address is X451TelecomAddress)
-            WriteRefX451("", (X451Element)x451Address, writer, log);
+            WriteRefX451("", x451Address, writer, log);
         }
         writer.WriteEndElement();
       }

@@ -156,7 +156,7 @@ namespace PRIDALOR.SIA451
 										{
 											X451ActorRole x451ActorRole = new X451ActorRole();
 											x451ActorRole.ReadX451(x451, reader, log);
-											((X451Person)refElement).Roles.Add(x451ActorRole.refElement as X451ActorRole);
+											((X451Person)refElement).Roles.Add(x451ActorRole.refElement);
 										}
 										else
 										{

@@ -110,22 +110,22 @@ namespace PRIDALOR.SIA451
                                             {
                                                 X451Quantity quantity = new X451Quantity();
                                                 quantity.ReadX451(x451, reader, log);
-                                                ((X451Quantity)quantity.refElement).AddToList(x451.x451QuantityList);
-                                                ((X451RelAssociatesCatPos)refElement).RelatedObjects.Add((X451Quantity)quantity.refElement);
+                                                quantity.refElement.AddToList(x451.x451QuantityList);
+                                                ((X451RelAssociatesCatPos)refElement).RelatedObjects.Add(quantity.refElement);
                                             }
                                             else if (reader.Name == "X451Classification")
                                             {
                                                 X451Classification classification = new X451Classification();
                                                 classification.ReadX451(x451, reader, log);
-                                                ((X451Classification)classification.refElement).AddToList(x451.x451ClassificationList);
-                                                ((X451RelAssociatesCatPos)refElement).RelatedObjects.Add((X451Classification)classification.refElement);
+                                                classification.refElement.AddToList(x451.x451ClassificationList);
+                                                ((X451RelAssociatesCatPos)refElement).RelatedObjects.Add(classification.refElement);
                                             }
                                             else if (reader.Name == "X451ClassificationItem")
                                             {
                                                 X451ClassificationItem item = new X451ClassificationItem();
                                                 item.ReadX451(x451, reader, log);
-                                                ((X451ClassificationItem)item.refElement).AddToList(x451.x451ClassificationItemList);
-                                                ((X451RelAssociatesCatPos)refElement).RelatedObjects.Add((X451ClassificationItem)item.refElement);
+                                                item.refElement.AddToList(x451.x451ClassificationItemList);
+                                                ((X451RelAssociatesCatPos)refElement).RelatedObjects.Add(item.refElement);
                                             }
                                             else
                                             {

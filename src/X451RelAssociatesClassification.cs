@@ -120,8 +120,8 @@ namespace PRIDALOR.SIA451
                                             {
                                                 X451Quantity quantity = new X451Quantity();
                                                 quantity.ReadX451(x451, reader, log);
-                                                ((X451Quantity)quantity.refElement).AddToList(x451.x451QuantityList);
-                                                ((X451RelAssociatesClassification)refElement).RelatedObjects.Add((X451Quantity)quantity.refElement);
+                                                quantity.refElement.AddToList(x451.x451QuantityList);
+                                                ((X451RelAssociatesClassification)refElement).RelatedObjects.Add(quantity.refElement);
                                             }
                                             else
                                             {
