@@ -55,8 +55,7 @@ namespace PRIDALOR.SIA451
     {
       // Pre-increment, so ids start at 1 after ResetId; GetNextId('c') then gives "d5_c_1". Ids
       // are unique only until the next ResetId.
-      string nextId = "d5_" + section + "_" + (++_nextId).ToString();
-      return nextId;
+      return "d5_" + section + "_" + (++_nextId).ToString();
     }
     public void ResetId()
     {
@@ -314,14 +313,9 @@ namespace PRIDALOR.SIA451
       writer.WriteComment("Classification");
       textwriter.WriteLine();
 
-      // xx, yy and zz are where the scans of the item, relation and relationship lists start. Each
-      // scan runs through the whole list and writes the entries of this classification, so entries
-      // need not be grouped like x451ClassificationList.
-      int xx=0;
-      
-      int yy=0;
-      int zz=0;
-
+      // Each scan of the item, relation and relationship lists runs through the whole list and
+      // writes the entries of this classification, so entries need not be grouped like
+      // x451ClassificationList.
       foreach (X451Classification x451Classification in x451.x451ClassificationList)
       {
         x451Classification.WriteX451(x451, writer, textwriter, log);
@@ -344,7 +338,7 @@ namespace PRIDALOR.SIA451
         }
 
         // X451ClassificationItem
-        for (int i = xx; i < x451.x451ClassificationItemList.Count; i++)
+        for (int i = 0; i < x451.x451ClassificationItemList.Count; i++)
         {
           X451ClassificationItem x451ClassificationItem = x451.x451ClassificationItemList[i] as X451ClassificationItem;
           if (x451ClassificationItem.ItemOf.eleId != x451Classification.eleId)
@@ -353,7 +347,7 @@ namespace PRIDALOR.SIA451
         }
 
         // X451RelAssociatesClassification
-        for (int i = yy; i < x451.x451RelAssociatesClassificationList.Count; i++)
+        for (int i = 0; i < x451.x451RelAssociatesClassificationList.Count; i++)
         {
           X451RelAssociatesClassification x451RelAssociatesClassification = x451.x451RelAssociatesClassificationList[i] as X451RelAssociatesClassification;
           X451ClassificationItem relatedItem = x451RelAssociatesClassification.RelatedClassificationItem as X451ClassificationItem;
@@ -364,7 +358,7 @@ namespace PRIDALOR.SIA451
         }
 
         // X451ClassificationItemRelationship
-        for (int i = zz; i < x451.x451ClassificationItemRelationshipList.Count; i++)
+        for (int i = 0; i < x451.x451ClassificationItemRelationshipList.Count; i++)
         {
           X451ClassificationItemRelationship x451ClassificationItemRelationship = x451.x451ClassificationItemRelationshipList[i] as X451ClassificationItemRelationship;
           if (x451ClassificationItemRelationship.RelatingItem.ItemOf.eleId != x451Classification.eleId)

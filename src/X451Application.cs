@@ -30,7 +30,7 @@ namespace PRIDALOR.SIA451
                 ReadAttributes(reader);
                 // Looked up in the application list, so a repeated id fills the instance already
                 // known.
-                refElement = GetElementReference(new[]{x451.x451ApplicationList}) as X451Application;
+                refElement = GetElementReference(x451.x451ApplicationList) as X451Application;
                 if ((reader.IsEmptyElement) && (reader.Name == "X451Application"))
                     bElementEnds = true;
                 else

@@ -47,7 +47,7 @@ namespace PRIDALOR.SIA451
                 ReadAttributes(reader);
                 // refElement is looked up in the association list, so an element met again by id
                 // is filled into the instance already known.
-                refElement = GetElementReference(new[] { x451.x451RelAssociatesConditionList }) as X451RelAssociatesCondition;
+                refElement = GetElementReference(x451.x451RelAssociatesConditionList) as X451RelAssociatesCondition;
                 // An empty element has no end tag, so the loop must stop here or it would read
                 // past it.
                 if ((reader.IsEmptyElement) && (reader.Name == "X451RelAssociatesCondition"))

@@ -152,7 +152,7 @@ namespace PRIDALOR.SIA451
       if (elementname != "") writer.WriteStartElement(elementname);
 
       writer.WriteStartElement(elementtypename);
-      writer.WriteAttributeString("xsi", "nil", "http://www.w3.org/2001/XMLSchema-instance", System.Xml.XmlConvert.ToString(true));
+      writer.WriteAttributeString("xsi", "nil", "http://www.w3.org/2001/XMLSchema-instance", XmlConvert.ToString(true));
       writer.WriteAttributeString("ref", eleId);
       writer.WriteEndElement();
 
@@ -226,7 +226,7 @@ namespace PRIDALOR.SIA451
         // Without a format the value is written invariantly by XmlConvert; with a format it goes
         // through the de-CH culture.
         if (format == null)
-          WriteElementStringX451(elementname, System.Xml.XmlConvert.ToString(value.Value), writer, log);
+          WriteElementStringX451(elementname, XmlConvert.ToString(value.Value), writer, log);
         else
           WriteElementStringX451(elementname, value.Value.ToString(format, CultureInfo.CreateSpecificCulture("de-CH")), writer, log);
       }

@@ -92,25 +92,18 @@ namespace PRIDALOR.SIA451
         {
             get
             {
-                DateTime SIA451Ref = new DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-                // One second is 10,000,000 ticks; e.g. 86400 gives 1970-01-02 00:00 UTC, then
-                // shown in local time.
-                SIA451Ref = SIA451Ref.AddTicks(TimeStamp * 10000000);
-
-                return SIA451Ref.ToLocalTime();
+                // E.g. 86400 gives 1970-01-02 00:00 UTC, then shown in local time.
+                return DateTime.UnixEpoch.AddTicks(TimeStamp * TimeSpan.TicksPerSecond).ToLocalTime();
             }
 
             set
             {
-                DateTime tm = value;
                 // A local value is turned into UTC first, so the stored seconds do not depend on
                 // the time zone.
-                tm = tm.ToUniversalTime();
-                
-                TimeSpan ts = tm.Subtract(new DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc));
+                TimeSpan ts = value.ToUniversalTime().Subtract(DateTime.UnixEpoch);
 
                 // Integer division drops parts of a second, e.g. 1.9 s after the epoch stores 1.
-                TimeStamp = ts.Ticks / 10000000;
+                TimeStamp = ts.Ticks / TimeSpan.TicksPerSecond;
             }
         }
 

@@ -428,7 +428,7 @@ namespace PRIDALOR.SIA451
             {
                 ReadAttributes(reader);
                 // The id may belong to a postal or a telecom address, so both lists are searched.
-                refElement = GetElementReference(new[] { x451.x451PostalAddressList, x451.x451TelecomAddressList }) as X451Address;
+                refElement = GetElementReference(x451.x451PostalAddressList, x451.x451TelecomAddressList) as X451Address;
                 // Substring test: any name contained in the string also matches, e.g. "Address".
                 if ((reader.IsEmptyElement) && ("X451Address X451PostalAddress X451TelecomAddress").Contains(reader.Name))
                     bElementEnds = true;
