@@ -153,7 +153,7 @@ namespace PRIDALOR.SIA451
 			WriteElementStringX451("LPosNr", LPosNr, writer, log);
 			WriteElementStringX451("PosType", PosType, writer, log);
 			WriteElementStringX451("QuantityUnit", QuantityUnit.KuerzelXML, writer, log);
-			// PosTxt is written raw, so its content must already be valid XML markup.
+			// PosTxt is escaped and then written raw, so its carriage returns stay as &#xD;.
 			WriteElementRawStringX451("PosTxt", PosTxt, writer, log);
 
 			WriteElementStringX451("VarNr", VarNr, writer, log);
